@@ -1,0 +1,15 @@
+#region Using directives
+
+using System.Xml.Serialization;
+
+#endregion
+
+namespace RiskLib.DataSource
+{
+	/// <summary>
+	/// Spreadsheet-backed sources derive from this.
+	/// </summary>
+	public abstract class ExcelDataSource : FileDataSource
+	{
+	}
+}

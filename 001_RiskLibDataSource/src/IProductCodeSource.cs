@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using RiskLib.Types;
+
+namespace RiskLib.DataSource
+{
+    /// <summary>
+    /// Supplies full product objects, as opposed to codes only.
+    /// </summary>
+    public interface IProductListSource {
+        List<AbstractProduct> GetProductList();
+    }
+
+    public interface IProductCodeData
+    {
+        List<IProductCode> GetProductCodeList();
+        /// <summary>
+        /// Filters codes by a partial match string.
+        /// </summary>
+        List<IProductCode> GetProductCodeList(string partialCode);
+    }
+}

@@ -1,0 +1,15 @@
+namespace RiskLib
+{
+    public class Field
+    {
+        /// <summary>
+        /// Always returns an empty FieldNumeric, whatever field is asked for.
+        /// </summary>
+        static public IFieldData CreateFieldDataInstance(FieldNameEnum field)
+        {
+            IFieldData fdNew = new FieldNumeric();
+            return fdNew;
+
+        }
+    }
+}
