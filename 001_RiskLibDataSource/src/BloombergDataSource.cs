@@ -32,90 +32,93 @@ namespace RiskLib.DataSource
             {FieldNameEnum.Volatility, "VOLATILITY_260D_CALC"},
             {FieldNameEnum.BidPrice, "PX_BID"},
             {FieldNameEnum.AskPrice, "PX_ASK"},
-            {FieldNameEnum.CallIVol, "HIST_CALL_IMP_VOL"},
-            {FieldNameEnum.PutIVol, "HIST_PUT_IMP_VOL"},
+            {FieldNameEnum.CallImpliedVolatility, "HIST_CALL_IMP_VOL"},
+            {FieldNameEnum.PutImpliedVolatility, "HIST_PUT_IMP_VOL"},
             {FieldNameEnum.VWAP, "EQY_WEIGHTED_AVG_PX"}
         };
         private FieldMappingList fundamentalFields = new FieldMappingList
         {
             {FieldNameEnum.ISIN, "ID_ISIN"},
-            {FieldNameEnum.Name, "NAME"},
+            {FieldNameEnum.EnglishName, "NAME"},
             {FieldNameEnum.ChineseName, "Name_Chinese_Traditional"},
             {FieldNameEnum.Currency, "Crncy"},
             {FieldNameEnum.ExchangeCode, "Exch_Code"},
-            {FieldNameEnum.PrimaryExchange, "Eqy_Prim_Exch"},
+            {FieldNameEnum.EquityPrimaryExchangeCode, "Eqy_Prim_Exch"},
             {FieldNameEnum.Issuer, "Issuer"},
             {FieldNameEnum.IssuerTicker, "Issuer_PARENT_EQY_TICKER"},
             {FieldNameEnum.LastPrice, "PX_LAST"},
-            {FieldNameEnum.BBID, "ID_BB_UNIQUE"},
-            {FieldNameEnum.MktStatus, "Market Status"},
-            {FieldNameEnum.BBSelect, "UNDL_ID_BB_UNIQUE"},
-            {FieldNameEnum.IndustrySector, "Industry_Sector"},
+            {FieldNameEnum.BloombergUniqueCode, "ID_BB_UNIQUE"},
+            {FieldNameEnum.MarketStatus, "Market Status"},
+            {FieldNameEnum.UnderlyingBloombergUnique, "UNDL_ID_BB_UNIQUE"},
+            {FieldNameEnum.Sector, "Industry_Sector"},
             {FieldNameEnum.IndustryGroup, "Industry_Group"},
             {FieldNameEnum.IndustrySubGroup, "Industry_SubGroup"},
             {FieldNameEnum.IndustrySubGroupNum, "Industry_SubGroup_Num"},
-            {FieldNameEnum.DESNotes, "DES Notes"},
-            {FieldNameEnum.CompanyUrl, "Company Web Address"},
-            {FieldNameEnum.SharesOut, "Eqy Sh Out Actual"},
-            {FieldNameEnum.SharesOutDate, "Eqy Sh Out Dt"},
-            {FieldNameEnum.ConvertWarrants, "Has Convertibles"},
-            {FieldNameEnum.OptionsAvail, "Eqy Opt Avail"},
-            {FieldNameEnum.SplitDate, "Eqy Split Dt"},
-            {FieldNameEnum.SplitRatio, "Eqy Split Ratio"},
-            {FieldNameEnum.DivExDate, "Dvd Ex Dt"},
-            {FieldNameEnum.DivAmount, "Eqy Dvd Sh Last"},
-            {FieldNameEnum.RoundLotSize, "PX_ROUND_LOT_SIZE"},
+            {FieldNameEnum.BlpDesNotes, "DES Notes"},
+            {FieldNameEnum.CompanyWebURL, "Company Web Address"},
+            {FieldNameEnum.OutstandingShares, "Eqy Sh Out Actual"},
+            {FieldNameEnum.OutstandingSharesDate, "Eqy Sh Out Dt"},
+            {FieldNameEnum.HasConvertibles, "Has Convertibles"},
+            {FieldNameEnum.HasOptions, "Eqy Opt Avail"},
+            {FieldNameEnum.NextSplitDate, "Eqy Split Dt"},
+            {FieldNameEnum.LastSplitRatio, "Eqy Split Ratio"},
+            {FieldNameEnum.LastDividendDate, "Dvd Ex Dt"},
+            {FieldNameEnum.LastDividendRatio, "Eqy Dvd Sh Last"},
+            {FieldNameEnum.RoundLot, "PX_ROUND_LOT_SIZE"},
             {FieldNameEnum.IssueDate, "Issue Dt"},
             {FieldNameEnum.Maturity, "Maturity"},
             {FieldNameEnum.CouponType, "Cpn Typ"},
             {FieldNameEnum.Coupon, "Cpn"},
-            {FieldNameEnum.FloatSpread, "Flt Spread"},
-            {FieldNameEnum.CouponFrequency, "Cpn Freq"},
-            {FieldNameEnum.IssueRating, "Rtg BB Comp"},
-            {FieldNameEnum.IssuerRating, "Rtg Sp"},
-            {FieldNameEnum.Rating, "Rtg Moody"},
+            {FieldNameEnum.FloatingSpread, "Flt Spread"},
+            {FieldNameEnum.PaymentFrequency, "Cpn Freq"},
+            {FieldNameEnum.RatingBloombergComposite, "Rtg BB Comp"},
+            {FieldNameEnum.RatingSP, "Rtg Sp"},
+            {FieldNameEnum.RatingMoodys, "Rtg Moody"},
             {FieldNameEnum.NextCouponDate, "Nxt Cpn Dt"},
-            {FieldNameEnum.ConvertibleCleanPrice, "Cv Cnvs Px"},
+            {FieldNameEnum.ConversionPrice, "Cv Cnvs Px"},
             {FieldNameEnum.NextPutDate, "Nxt Put Dt"},
             {FieldNameEnum.NextPutPrice, "Nxt Put Px"},
-            {FieldNameEnum.ConversionParity, "Cv Parity"},
-            {FieldNameEnum.RedemptionValue, "Redemp Val"},
-            {FieldNameEnum.NextFloatReset, "Nxt Refix Dt"},
+            {FieldNameEnum.Parity, "Cv Parity"},
+            {FieldNameEnum.Redemption, "Redemp Val"},
+            {FieldNameEnum.NextResetDate, "Nxt Refix Dt"},
             {FieldNameEnum.IsEstimatedCoupon, "Est Cpn Flag"},
-            {FieldNameEnum.FloatCouponConvention, "Flt Cpn Convention"},
-            {FieldNameEnum.FloatRateFixMethod, "Cpn Rate Fix Meth"},
-            {FieldNameEnum.PreviousFloatCoupon, "Prev Flt Cpn"},
-            {FieldNameEnum.FloatRateIndex, "Reset Idx"},
+            {FieldNameEnum.FloatingConvention, "Flt Cpn Convention"},
+            {FieldNameEnum.FixedMethod, "Cpn Rate Fix Meth"},
+            {FieldNameEnum.PrevFloatingCoupon, "Prev Flt Cpn"},
+            {FieldNameEnum.ResetIndex, "Reset Idx"},
             {FieldNameEnum.FirstSettleDate, "First Settle Dt"},
             {FieldNameEnum.FirstCouponDate, "First Cpn Dt"},
-            {FieldNameEnum.DayCount, "Day Cnt Des"},
+            {FieldNameEnum.DayCountDescription, "Day Cnt Des"},
             {FieldNameEnum.AmountOutstanding, "Amt Outstanding"},
             {FieldNameEnum.AmountIssued, "Amt Issued"},
-            {FieldNameEnum.ConvertibleParAmount, "Par Amt"},
-            {FieldNameEnum.ConvertibleStartDate, "Cv Start Dt"},
-            {FieldNameEnum.ConvertibleUntilDate, "Cv Until"},
+            {FieldNameEnum.ParAmount, "Par Amt"},
+            {FieldNameEnum.ConversionStartDate, "Cv Start Dt"},
+            {FieldNameEnum.ConvertibleUntil, "Cv Until"},
             {FieldNameEnum.IssuePrice, "Issue Px"},
-            {FieldNameEnum.YearsToMaturity, "Yrs To Mty Issue"},
-            {FieldNameEnum.WarrantUnderlyng, "WRT_UNDL_ISIN"},
-            {FieldNameEnum.IssuedAmount, "WRT_ISSUE_AMT"},
-            {FieldNameEnum.IssueConversionPrice, "WRT_ISSUE_PRC"},
-            {FieldNameEnum.WarrantCoverted, "WRT_COVERED"},
-            {FieldNameEnum.WarrantShares, "WRT_SH_PER"},
-            {FieldNameEnum.OptionFirstTradeDate, "OPT_FIRST_TRADE_DT"},
-            {FieldNameEnum.OptionExpireDate, "OPT_EXPIRE_DT"},
-            {FieldNameEnum.OptionStrikePrice, "OPT_STRIKE_PX"},
-            {FieldNameEnum.OptionIsCall, "OPT_PUT_CALL"},
-            {FieldNameEnum.OptionExerciseType, "OPT_EXER_TYP"},
-            {FieldNameEnum.FutureLastTradeDate, "FUT_LAST_TRADE_DT"},
-            {FieldNameEnum.FutureCtdIsin, "FUT_CTD_ISIN"},
-            {FieldNameEnum.FutureCtd, "FUT_CTD"},
-            {FieldNameEnum.FutureDeliveryDateFirst, "FUT_DLV_DT_FIRST"},
-            {FieldNameEnum.FutureDeliveryDateLast, "FUT_DLV_DT_LAST"},
-            {FieldNameEnum.FutureCashSettled, "CASH_SETTLED"},
-            {FieldNameEnum.FutureDeliverableIsins, "FUT_DLVRBLE_BNDS_ISINS"},
-            {FieldNameEnum.FutureMonthlyTicker, "FUT_MONTHLY_GEN_TICKER"}
+            {FieldNameEnum.MaturityYears, "Yrs To Mty Issue"},
+            {FieldNameEnum.WarrantUnderlyingISIN, "WRT_UNDL_ISIN"},
+            {FieldNameEnum.WarrantIssueAmount, "WRT_ISSUE_AMT"},
+            {FieldNameEnum.WarrantIssuePrice, "WRT_ISSUE_PRC"},
+            {FieldNameEnum.WarrantIsCovered, "WRT_COVERED"},
+            {FieldNameEnum.WarrantSharesPerWarrant, "WRT_SH_PER"},
+            {FieldNameEnum.StartTradingDate, "OPT_FIRST_TRADE_DT"},
+            {FieldNameEnum.ExpiryDate, "OPT_EXPIRE_DT"},
+            {FieldNameEnum.Strike, "OPT_STRIKE_PX"},
+            {FieldNameEnum.CallPutType, "OPT_PUT_CALL"},
+            {FieldNameEnum.ExerciseType, "OPT_EXER_TYP"},
+            {FieldNameEnum.EndTradingDate, "FUT_LAST_TRADE_DT"},
+            {FieldNameEnum.CheapestToDeliverISIN, "FUT_CTD_ISIN"},
+            {FieldNameEnum.CheapestToDeliver, "FUT_CTD"},
+            {FieldNameEnum.FirstDeliveryDate, "FUT_DLV_DT_FIRST"},
+            {FieldNameEnum.LastDeliveryDate, "FUT_DLV_DT_LAST"},
+            {FieldNameEnum.IsCashSettled, "CASH_SETTLED"},
+            {FieldNameEnum.DeliverableBondsISIN, "FUT_DLVRBLE_BNDS_ISINS"},
+            {FieldNameEnum.MonthlyGenericTicker, "FUT_MONTHLY_GEN_TICKER"}
         };
-  
+        private FieldMappingList realTimeFields = new FieldMappingList
+        {
+            {FieldNameEnum.LastPrice, "LAST_PRICE"}
+        };
 
         /// <summary>
         /// Set only by isOk(); once true, later calls skip session setup and the field mapping
@@ -386,6 +389,7 @@ namespace RiskLib.DataSource
 
                 // Signal subscribers that fundamental data has arrived
                 FundamentalDataEventArgs args = new FundamentalDataEventArgs(list, "Got fundmantal for " + product.ProductCode);
+                args.productCode = product;
                 // Subscribers are told only when parsing reaches here; on an outer error they get
                 // a status message and a list that may be partial.
                 GotFundamentalData(args);
@@ -408,6 +412,13 @@ namespace RiskLib.DataSource
             List<IProductCode> productList = new List<IProductCode>();
             productList.Add(new SimpleProductCode(productCode));
             return Subscribe(productList, fieldList);
+        }
+
+        public bool Subscribe(IProductCode code, List<FieldNameEnum> fields)
+        {
+            List<IProductCode> productList = new List<IProductCode>();
+            productList.Add(code);
+            return Subscribe(productList, fields);
         }
 
         /// <summary>
@@ -498,6 +509,7 @@ namespace RiskLib.DataSource
                 {
                     Element fData = (Element)fieldData.GetValue(i);
                     HistoricalData data = new HistoricalData();
+                    data.ProductCode = productCode;
 
                     Datetime date = fData.GetElementAsDate("date");
                     data.Date = date.ToSystemDateTime();
@@ -625,9 +637,8 @@ namespace RiskLib.DataSource
                         }
                     }
 
-                    // The loop ends on the first partial response; no other event type ends it, so
-                    // it waits on NextEvent until one arrives.
-                    if (eventObj.Type == Event.EventType.PARTIAL_RESPONSE) break;
+                    // The service ends every answer with a RESPONSE event, partial ones before it.
+                    if (eventObj.Type == Event.EventType.RESPONSE) break;
                 }
             }
             catch (Exception ex)
@@ -668,7 +679,7 @@ namespace RiskLib.DataSource
 
                 Element fields = request.GetElement("fields");
                 foreach (FieldNameEnum fld in fieldList)
-                    if (fieldList.Contains(fld))
+                    if (FundamentalFields.ContainsKey(fld))
                         fields.AppendValue(FundamentalFields[fld].Replace(" ", "_"));
 
                 //  Submit the request to Bloomberg.
@@ -689,7 +700,7 @@ namespace RiskLib.DataSource
 
                     // The same exit rule as the historical loop applies here; errors are reported,
                     // not rethrown, and the list may be empty.
-                    if (eventObj.Type == Event.EventType.PARTIAL_RESPONSE) break;
+                    if (eventObj.Type == Event.EventType.RESPONSE) break;
 
                 }
             }
@@ -726,7 +737,36 @@ namespace RiskLib.DataSource
 
         public event RealTimeSourceEventHandler RealTimeDataEvent;
 
+        public void GotRealTimeData(RealTimeDataEventArgs args)
+        {
+            if (RealTimeDataEvent != null)
+                RealTimeDataEvent(this, args);
+        }
+
         public event FundamentalDataEventHandler FundamentalDataEvent;
+
+        public void GotFundamentalData(FundamentalDataEventArgs args)
+        {
+            if (FundamentalDataEvent != null)
+                FundamentalDataEvent(this, args);
+        }
+
+        public FieldMappingList RealTimeFields
+        {
+            get
+            {
+                return realTimeFields;
+            }
+            set
+            {
+                realTimeFields = value;
+            }
+        }
+
+        protected override IProductCode GetProductCodeFromMatch(System.Text.RegularExpressions.Match match)
+        {
+            return new SimpleProductCode(match.Value);
+        }
 
         public FieldMappingList FundamentalFields
         {

@@ -1,8 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using System.Data.SqlClient;
-using RiskLib.Types.DBTables;
-using RiskLib.Types;
+using RiskLib;
 
 namespace RiskLib.DataSource
 {

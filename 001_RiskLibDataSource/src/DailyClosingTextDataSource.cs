@@ -3,7 +3,7 @@
 using System;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
-using RiskLib.Types;
+using RiskLib;
 
 #endregion
 

@@ -1,5 +1,5 @@
 using System;
-using RiskLib.Types;
+using RiskLib;
 
 namespace RiskLib.DataSource
 {
@@ -36,8 +36,8 @@ namespace RiskLib.DataSource
     /// </summary>
     public class RealTimeDataEventArgs : DataSourceEventArgs
     {
-        public RiskLib.Types.IProductCode productCode;
-        public RiskLib.Types.FieldNameEnum fieldName;
+        public RiskLib.IProductCode productCode;
+        public RiskLib.FieldNameEnum fieldName;
         public double value;
 
         public RealTimeDataEventArgs() { }
@@ -45,8 +45,8 @@ namespace RiskLib.DataSource
 
     public class HistoricalDataEventArgs : DataSourceEventArgs
     {
-        public RiskLib.Types.IProductCode product;
-        public RiskLib.Types.HistoricalData Data;
+        public RiskLib.IProductCode product;
+        public RiskLib.HistoricalData Data;
 
         public HistoricalDataEventArgs() { }
     }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using RiskLib.Types;
+using RiskLib;
 using System.Xml.Serialization;
 
 namespace RiskLib.DataSource

@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using RiskLib.Types;
+using RiskLib;
 
 #endregion
 

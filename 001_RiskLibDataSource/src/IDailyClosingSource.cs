@@ -1,5 +1,5 @@
 using System;
-using RiskLib.Types;
+using RiskLib;
 
 namespace RiskLib.DataSource
 {

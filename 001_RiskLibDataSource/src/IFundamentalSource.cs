@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using RiskLib.Types;
-using RiskLib.Database;
+using RiskLib;
 using System.Xml.Serialization;
 
 namespace RiskLib.DataSource

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
-using RiskLib.Types;
-using RiskLib.Database;
+using RiskLib;
 using System.Xml.Serialization;
 
 namespace RiskLib.DataSource

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using RiskLib.Types;
+using RiskLib;
 
 namespace RiskLib.DataSource
 {

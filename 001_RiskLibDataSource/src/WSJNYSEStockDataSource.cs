@@ -6,7 +6,7 @@ namespace RiskLib.DataSource
     public class WSJNYSEStockDataSource : WSJUSStock
     {
         public WSJNYSEStockDataSource() : 
-            base(RiskLib.Types.ExchangeCodeEnum.NYSE,
+            base(RiskLib.ExchangeCodeEnum.XNYS,
                 "http://online.wsj.com/mdc/public/page/2_3024-NYSE.html?mod=topnav_2_3021") {}
     }
 }

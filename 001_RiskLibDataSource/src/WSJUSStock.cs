@@ -3,7 +3,7 @@
 using System;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
-using RiskLib.Types;
+using RiskLib;
 
 #endregion
 
@@ -22,11 +22,11 @@ namespace RiskLib.DataSource
         protected ExchangeCodeEnum exchange;
         private string wsjCookies;
         protected FieldMappingList historicalFields = new FieldMappingList(){
-            {FieldNameEnum.PRICE_OPEN, "OpenPrice"},
-            {FieldNameEnum.PRICE_HIGH, "HighPrice"},
-            {FieldNameEnum.PRICE_LOW, "LowPrice"},
-            {FieldNameEnum.PRICE_CLOSE, "ClosePrice"},
-            {FieldNameEnum.PRICE_VOLUME, "Volume"},
+            {FieldNameEnum.OpenPrice, "OpenPrice"},
+            {FieldNameEnum.HighPrice, "HighPrice"},
+            {FieldNameEnum.LowPrice, "LowPrice"},
+            {FieldNameEnum.ClosePrice, "ClosePrice"},
+            {FieldNameEnum.Volume, "Volume"},
         };
 
         public WSJUSStock(ExchangeCodeEnum exchangeCode, string dailyClosingUrl)

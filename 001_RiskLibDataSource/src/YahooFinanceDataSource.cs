@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
-using RiskLib.Types;
+using RiskLib;
 
 #endregion
 
@@ -27,13 +27,13 @@ namespace RiskLib.DataSource
 		private Regex reQuoteNext = new Regex(@"href=\""(?<url>[^""]*)\"">\s?Next");
 
 		private FieldMappingList historicalFields = new FieldMappingList(){
-			{FieldNameEnum.PRICE_DATE, "DataDate"},
-			{FieldNameEnum.PRICE_OPEN, "OpenPrice"},
-			{FieldNameEnum.PRICE_HIGH, "HighPrice"},
-			{FieldNameEnum.PRICE_LOW, "LowPrice"},
-			{FieldNameEnum.PRICE_CLOSE, "ClosePrice"},
-			{FieldNameEnum.PRICE_CLOSE_ADJUSTED, "AdjClose"},
-			{FieldNameEnum.PRICE_VOLUME, "Volume"},
+			{FieldNameEnum.DataDate, "DataDate"},
+			{FieldNameEnum.OpenPrice, "OpenPrice"},
+			{FieldNameEnum.HighPrice, "HighPrice"},
+			{FieldNameEnum.LowPrice, "LowPrice"},
+			{FieldNameEnum.ClosePrice, "ClosePrice"},
+			{FieldNameEnum.AdjClose, "AdjClose"},
+			{FieldNameEnum.Volume, "Volume"},
 		};
 
         protected override IProductCode GetProductCodeFromMatch(Match match)
@@ -69,8 +69,8 @@ namespace RiskLib.DataSource
 						// The date is taken from its own group; it then also goes through
 						// TryParse, which normally fails for a date string, so no value is added
 						// for it.
-						if (field == FieldNameEnum.PRICE_DATE)
-							d.Date = DateTime.Parse(quoteMatch.Groups[historicalFields[FieldNameEnum.PRICE_DATE]].Value, en);
+						if (field == FieldNameEnum.DataDate)
+							d.Date = DateTime.Parse(quoteMatch.Groups[historicalFields[FieldNameEnum.DataDate]].Value, en);
 						double v = 0;
 						if (double.TryParse(quoteMatch.Groups[historicalFields[field]].Value, out v))
 							d.Values.Add(field, v);
