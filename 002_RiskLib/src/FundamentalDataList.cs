@@ -10,12 +10,27 @@ namespace RiskLib
     /// </summary>
     public class FundamentalDataList : Dictionary<FieldNameEnum, IFieldData>
     {
+        /// <summary>
+        /// The fields both lists hold, each the sum of the two values through IFieldData.Add.
+        /// </summary>
         public static FundamentalDataList operator +(FundamentalDataList list1, FundamentalDataList list2) {
-            throw new NotImplementedException("FundamentalDataList operator+ NotImplemented");
+            FundamentalDataList sum = new FundamentalDataList();
+            foreach (var field in list1.CommonFields(list2))
+                sum.Add(field, list1[field].Add(list2[field]));
+            return sum;
         }
+        /// <summary>
+        /// Every numeric field divided by i as a FieldNumeric; the other fields as they are.
+        /// </summary>
         public static FundamentalDataList operator /(FundamentalDataList list1, int i)
         {
-            throw new NotImplementedException("FundamentalDataList operator+ NotImplemented");
+            FundamentalDataList quotient = new FundamentalDataList();
+            foreach (var field in list1.Keys)
+                if (list1[field].IsNumeric)
+                    quotient.Add(field, (FieldNumeric)(Convert.ToDouble(list1[field].Data) / i));
+                else
+                    quotient.Add(field, list1[field]);
+            return quotient;
         }
 
         /// <summary>

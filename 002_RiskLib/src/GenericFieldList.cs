@@ -8,17 +8,17 @@ namespace RiskLib
 
         public override bool IsEnumeration
         {
-            get { throw new NotImplementedException(); }
+            get { return false; }
         }
 
         public override bool IsNumeric
         {
-            get { throw new NotImplementedException(); }
+            get { return true; }
         }
 
         public override Type DataType
         {
-            get { throw new NotImplementedException(); }
+            get { return typeof(int); }
         }
     }
     /// <summary>
@@ -47,7 +47,7 @@ namespace RiskLib
 
         public override Type DataType
         {
-            get { throw new NotImplementedException(); }
+            get { return typeof(double); }
         }
     }
     public class FieldString : GenericFieldData<string>
@@ -55,17 +55,17 @@ namespace RiskLib
 
         public override bool IsEnumeration
         {
-            get { throw new NotImplementedException(); }
+            get { return false; }
         }
 
         public override bool IsNumeric
         {
-            get { throw new NotImplementedException(); }
+            get { return false; }
         }
 
         public override Type DataType
         {
-            get { throw new NotImplementedException(); }
+            get { return typeof(string); }
         }
     }
     public class FieldDateTime : GenericFieldData<DateTime>
@@ -73,17 +73,17 @@ namespace RiskLib
 
         public override bool IsEnumeration
         {
-            get { throw new NotImplementedException(); }
+            get { return false; }
         }
 
         public override bool IsNumeric
         {
-            get { throw new NotImplementedException(); }
+            get { return false; }
         }
 
         public override Type DataType
         {
-            get { throw new NotImplementedException(); }
+            get { return typeof(DateTime); }
         }
     }
     public class FieldEnumeration<T> : GenericFieldData<T>
@@ -99,7 +99,7 @@ namespace RiskLib
 
         public override bool IsNumeric
         {
-            get { throw new NotImplementedException(); }
+            get { return false; }
         }
 
         /// <summary>
@@ -193,27 +193,28 @@ namespace RiskLib
 
         public bool IsCollection
         {
-            get { throw new NotImplementedException(); }
+            get { return true; }
         }
 
         public bool IsEnumeration
         {
-            get { throw new NotImplementedException(); }
+            get { return false; }
         }
 
         public bool IsNumeric
         {
-            get { throw new NotImplementedException(); }
+            get { return false; }
         }
 
         public Type DataType
         {
-            get { throw new NotImplementedException(); }
+            get { return typeof(List<T>); }
         }
 
         public IFieldData Add(IFieldData fd)
         {
-            throw new NotImplementedException();
+            // Not numeric, so the result holds the default 0, as GenericFieldData.Add gives.
+            return new FieldNumeric();
         }
 
         #endregion
