@@ -17,7 +17,7 @@ namespace RiskLib.DataSource
         /// Group names here must match the values in historicalFields, since ParseDailyQuoteList
         /// looks groups up by those strings.
         /// </summary>
-        private Regex reWSJ = new Regex(@"<tr([^>]*>){3}(?<EnglishName>[^<]+)([^>]+>){5}(?<Code>[^<]+)([^>]+>){5}(?<OpenPrice>[^<]+)([^>]+>){4}(?<HighPrice>[^<]+)([^>]+>){4}(?<LowPrice>[^>]+)([^>]+>){4}(?<ClosePrice>[\d,.]+)([^>]+>){16}(?<Volume>[^<]+)", RegexOptions.IgnoreCase);
+        private Regex reWSJ = new Regex(@"<tr([^>]*>){3}(?<EnglishName>[^<]+)([^>]+>){5}(?<Code>[^<]+)([^>]+>){5}(?<OpenPrice>[^<]+)([^>]+>){4}(?<HighPrice>[^<]+)([^>]+>){4}(?<LowPrice>[^<]+)([^>]+>){4}(?<ClosePrice>[\d,.]+)([^>]+>){16}(?<Volume>[^<]+)", RegexOptions.IgnoreCase);
         private Regex reDate = new Regex(@"<span class=(""){0,1}p12(""){0,1}>[^,]+day,\s(?<date>[^<]+)([^>]*>){3}", RegexOptions.IgnoreCase);
         protected ExchangeCodeEnum exchange;
         private string wsjCookies;

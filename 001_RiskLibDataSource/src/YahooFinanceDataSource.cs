@@ -46,7 +46,7 @@ namespace RiskLib.DataSource
 			List<FieldNameEnum> fieldList, 
 			DateTime startDate, DateTime endDate)
 		{
-            HistoricalDataList hlist = new HistoricalDataList();
+            HistoricalDataList hlist = new HistoricalDataList(new SimpleProductCode(productCode));
 
 			// Start and end go in as month, day and year parameters; 2024-03-05 gives MM=03,
 			// dd=05, yyyy=2024.
@@ -64,7 +64,7 @@ namespace RiskLib.DataSource
 				foreach (Match quoteMatch in reQuote.Matches(content)) {
 					HistoricalData d = new HistoricalData();
 
-					d.ProductCode = this.GetProductCodeFromMatch(quoteMatch);
+					d.ProductCode = hlist.ProductCode;
 					foreach (FieldNameEnum field in historicalFields.Keys) {
 						// The date is taken from its own group; it then also goes through
 						// TryParse, which normally fails for a date string, so no value is added

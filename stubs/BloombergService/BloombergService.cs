@@ -74,7 +74,7 @@ namespace BloombergStandIn
                 }
             }
             catch (SocketException) { }
-            catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { }
         }
 
         private void Serve(TcpClient client)
