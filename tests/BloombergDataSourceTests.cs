@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using BloombergStandIn;
 using RiskLib;
@@ -57,12 +55,7 @@ namespace RiskLib.Tests
         [Fact]
         public void ConstructingWithoutServiceThrows()
         {
-            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-
-            Exception ex = Assert.Throws<Exception>(() => new BloombergDataSource("127.0.0.1", port));
+            Exception ex = Assert.Throws<Exception>(() => new BloombergDataSource("127.0.0.1", Ports.Closed()));
             Assert.StartsWith("No Bloomberg service found", ex.Message);
         }
 

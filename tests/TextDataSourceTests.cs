@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using RiskLib;
 using RiskLib.DataSource;
 using WebSitesStandIn;
@@ -97,10 +96,7 @@ namespace RiskLib.Tests
         [Fact]
         public void GetWebPageGivesUpAfterThreeFailures()
         {
-            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
-            closed.Start();
-            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port);
-            closed.Stop();
+            WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + Ports.Closed());
             YahooFinanceDataSource source = new YahooFinanceDataSource();
             List<string> messages = new List<string>();
             source.StatusEvent += (sender, e) => messages.Add(e.Message);

@@ -6,43 +6,32 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Net;
 using System.Net.Sockets;
 using System.Text.Json.Nodes;
-using System.Threading;
+using StandIns;
 
 namespace BloombergStandIn
 {
-    public class BloombergService
+    public class BloombergService : LoopbackServer
     {
         private readonly JsonObject securities;
-        private readonly TcpListener listener;
         private readonly List<TcpClient> clients = new List<TcpClient>();
 
         /// <summary>
         /// The data file maps each security to {"reference": {FIELD: value}, "history":
         /// [{"date": "yyyy-MM-dd", FIELD: value}]}. Port 0 takes a free port.
         /// </summary>
-        public BloombergService(string dataFile, int port)
+        public BloombergService(string dataFile, int port) : base(port)
         {
             securities = JsonNode.Parse(File.ReadAllText(dataFile)).AsObject();
-            listener = new TcpListener(IPAddress.Loopback, port);
         }
 
-        public int Port
+        /// <summary>
+        /// Closes the sessions too, so that their readers see the service end.
+        /// </summary>
+        public override void Stop()
         {
-            get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
-        }
-
-        public void Start()
-        {
-            listener.Start();
-            new Thread(Accept) { IsBackground = true }.Start();
-        }
-
-        public void Stop()
-        {
-            listener.Stop();
+            base.Stop();
             lock (clients)
                 foreach (TcpClient client in clients)
                     client.Close();
@@ -55,30 +44,13 @@ namespace BloombergStandIn
                 Console.Error.WriteLine("usage: BloombergService PORT DATAFILE");
                 Environment.Exit(2);
             }
-            BloombergService service = new BloombergService(args[1], int.Parse(args[0]));
-            service.Start();
-            Console.WriteLine("Bloomberg stand-in listening on 127.0.0.1:" + service.Port);
-            Thread.Sleep(Timeout.Infinite);
+            new BloombergService(args[1], int.Parse(args[0])).Run("Bloomberg stand-in");
         }
 
-        private void Accept()
+        protected override void Serve(TcpClient client)
         {
-            try
-            {
-                while (true)
-                {
-                    TcpClient client = listener.AcceptTcpClient();
-                    lock (clients)
-                        clients.Add(client);
-                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
-                }
-            }
-            catch (SocketException) { }
-            catch (InvalidOperationException) { }
-        }
-
-        private void Serve(TcpClient client)
-        {
+            lock (clients)
+                clients.Add(client);
             try
             {
                 using (client)

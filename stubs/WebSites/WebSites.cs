@@ -12,38 +12,20 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
+using StandIns;
 
 namespace WebSitesStandIn
 {
-    public class WebSites
+    public class WebSites : LoopbackServer
     {
         private static readonly CultureInfo En = CultureInfo.GetCultureInfo("en-US");
         private readonly string dataFolder;
         private readonly int rowsPerPage;
-        private readonly TcpListener listener;
 
-        public WebSites(string dataFolder, int port, int rowsPerPage)
+        public WebSites(string dataFolder, int port, int rowsPerPage) : base(port)
         {
             this.dataFolder = dataFolder;
             this.rowsPerPage = rowsPerPage;
-            listener = new TcpListener(IPAddress.Loopback, port);
-        }
-
-        public int Port
-        {
-            get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
-        }
-
-        public void Start()
-        {
-            listener.Start();
-            new Thread(Accept) { IsBackground = true }.Start();
-        }
-
-        public void Stop()
-        {
-            listener.Stop();
         }
 
         public static void Main(string[] args)
@@ -53,31 +35,14 @@ namespace WebSitesStandIn
                 Console.Error.WriteLine("usage: WebSites PORT DATAFOLDER [ROWS_PER_PAGE]");
                 Environment.Exit(2);
             }
-            WebSites sites = new WebSites(args[1], int.Parse(args[0]), args.Length > 2 ? int.Parse(args[2]) : 66);
-            sites.Start();
-            Console.WriteLine("Web sites stand-in: http_proxy=http://127.0.0.1:" + sites.Port);
-            Thread.Sleep(Timeout.Infinite);
-        }
-
-        private void Accept()
-        {
-            try
-            {
-                while (true)
-                {
-                    TcpClient client = listener.AcceptTcpClient();
-                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
-                }
-            }
-            catch (SocketException) { }
-            catch (InvalidOperationException) { }
+            new WebSites(args[1], int.Parse(args[0]), args.Length > 2 ? int.Parse(args[2]) : 66).Run("Web sites stand-in (an HTTP proxy)");
         }
 
         /// <summary>
         /// Reads one proxied request ("GET http://host/path HTTP/1.1" and its headers) and answers
         /// it, closing the connection after.
         /// </summary>
-        private void Serve(TcpClient client)
+        protected override void Serve(TcpClient client)
         {
             try
             {
