@@ -414,6 +414,12 @@ namespace RiskLib.DataSource
             return Subscribe(productList, fieldList);
         }
 
+        /// <summary>
+        /// Subscribe to the given code for real time data.
+        /// </summary>
+        /// <param name="code"></param>
+        /// <param name="fields"></param>
+        /// <returns></returns>
         public bool Subscribe(IProductCode code, List<FieldNameEnum> fields)
         {
             List<IProductCode> productList = new List<IProductCode>();
