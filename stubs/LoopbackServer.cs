@@ -44,6 +44,22 @@ namespace StandIns
 
         protected abstract void Serve(TcpClient client);
 
+        /// <summary>
+        /// A client that breaks off, or sends what the stand-in can't read, ends its own
+        /// connection only.
+        /// </summary>
+        private void ServeSafely(TcpClient client)
+        {
+            try
+            {
+                Serve(client);
+            }
+            catch (Exception)
+            {
+                client.Close();
+            }
+        }
+
         private void Accept()
         {
             try
@@ -51,7 +67,7 @@ namespace StandIns
                 while (true)
                 {
                     TcpClient client = listener.AcceptTcpClient();
-                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
+                    new Thread(() => ServeSafely(client)) { IsBackground = true }.Start();
                 }
             }
             catch (SocketException) { }

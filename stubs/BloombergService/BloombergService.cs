@@ -51,28 +51,34 @@ namespace BloombergStandIn
         {
             lock (clients)
                 clients.Add(client);
-            try
+            using (client)
             {
-                using (client)
+                StreamReader reader = new StreamReader(client.GetStream());
+                StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\n" };
+                writer.WriteLine(new JsonObject { ["services"] = new JsonArray("//blp/refdata", "//blp/mktdata") }.ToJsonString());
+                string line;
+                while ((line = reader.ReadLine()) != null)
                 {
-                    StreamReader reader = new StreamReader(client.GetStream());
-                    StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\n" };
-                    writer.WriteLine(new JsonObject { ["services"] = new JsonArray("//blp/refdata", "//blp/mktdata") }.ToJsonString());
-                    string line;
-                    while ((line = reader.ReadLine()) != null)
+                    JsonObject request = JsonNode.Parse(line).AsObject();
+                    string operation = (string)request["operation"];
+                    try
                     {
-                        JsonObject request = JsonNode.Parse(line).AsObject();
-                        switch ((string)request["operation"])
+                        switch (operation)
                         {
                             case "HistoricalDataRequest": Send(writer, "RESPONSE", HistoricalData(request["request"])); break;
                             case "ReferenceDataRequest": Send(writer, "RESPONSE", ReferenceData(request["request"])); break;
                             case "subscribe": Subscribe(writer, request["subscriptions"].AsArray()); break;
+                            default: throw new NotSupportedException("Unknown operation " + operation);
                         }
+                    }
+                    catch (Exception ex) when (!(ex is IOException))
+                    {
+                        // A request the stand-in can't answer still ends with a RESPONSE event.
+                        JsonObject error = new JsonObject { ["category"] = "BAD_ARGS", ["message"] = ex.Message };
+                        Send(writer, "RESPONSE", Message(operation + "Response", new JsonObject { ["responseError"] = error }));
                     }
                 }
             }
-            catch (IOException) { }
-            catch (ObjectDisposedException) { }
         }
 
         private static void Send(StreamWriter writer, string type, params JsonObject[] messages)

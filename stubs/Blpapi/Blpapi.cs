@@ -96,7 +96,12 @@ namespace Bloomberglp.Blpapi
         {
             JsonNode value = node is JsonArray array ? array[index] : node;
             if (value is JsonValue plain)
-                return plain.GetValueKind() == JsonValueKind.String ? plain.GetValue<string>() : (object)plain.GetValue<double>();
+                switch (plain.GetValueKind())
+                {
+                    case JsonValueKind.Number: return plain.GetValue<double>();
+                    case JsonValueKind.String: return plain.GetValue<string>();
+                    default: return plain.GetValue<bool>();
+                }
             return new Element(Name.ToString(), value);
         }
 

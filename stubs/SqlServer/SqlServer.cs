@@ -59,28 +59,24 @@ namespace SqlServerStandIn
 
         protected override void Serve(TcpClient client)
         {
-            try
+            using (client)
             {
-                using (client)
+                NetworkStream stream = client.GetStream();
+                byte type;
+                byte[] message;
+                while ((message = ReadMessage(stream, out type)) != null)
                 {
-                    NetworkStream stream = client.GetStream();
-                    byte type;
-                    byte[] message;
-                    while ((message = ReadMessage(stream, out type)) != null)
+                    switch (type)
                     {
-                        switch (type)
-                        {
-                            case PreLogin: Send(stream, PreLoginResponse()); break;
-                            case Login7: Send(stream, LoginResponse()); break;
-                            case SqlBatch: Send(stream, Execute(Unicode(message, SkipHeaders(message), message.Length), new List<KeyValuePair<string, object>>(), false)); break;
-                            case Rpc: Send(stream, Call(message)); break;
-                            case Attention: Send(stream, Tokens(w => WriteDone(w, Done, DoneAttention, 0, 0))); break;
-                            default: Send(stream, Tokens(w => { WriteError(w, "Unsupported TDS packet type " + type); WriteDone(w, Done, DoneError, 0, 0); })); break;
-                        }
+                        case PreLogin: Send(stream, PreLoginResponse()); break;
+                        case Login7: Send(stream, LoginResponse()); break;
+                        case SqlBatch: Send(stream, Execute(Unicode(message, SkipHeaders(message), message.Length), new List<KeyValuePair<string, object>>(), false)); break;
+                        case Rpc: Send(stream, Call(message)); break;
+                        case Attention: Send(stream, Tokens(w => WriteDone(w, Done, DoneAttention, 0, 0))); break;
+                        default: Send(stream, Tokens(w => { WriteError(w, "Unsupported TDS packet type " + type); WriteDone(w, Done, DoneError, 0, 0); })); break;
                     }
                 }
             }
-            catch (IOException) { }
         }
 
         /// <summary>
