@@ -60,22 +60,11 @@ namespace BloombergStandIn
                 while ((line = reader.ReadLine()) != null)
                 {
                     JsonObject request = JsonNode.Parse(line).AsObject();
-                    string operation = (string)request["operation"];
-                    try
+                    switch ((string)request["operation"])
                     {
-                        switch (operation)
-                        {
-                            case "HistoricalDataRequest": Send(writer, "RESPONSE", HistoricalData(request["request"])); break;
-                            case "ReferenceDataRequest": Send(writer, "RESPONSE", ReferenceData(request["request"])); break;
-                            case "subscribe": Subscribe(writer, request["subscriptions"].AsArray()); break;
-                            default: throw new NotSupportedException("Unknown operation " + operation);
-                        }
-                    }
-                    catch (Exception ex) when (!(ex is IOException))
-                    {
-                        // A request the stand-in can't answer still ends with a RESPONSE event.
-                        JsonObject error = new JsonObject { ["category"] = "BAD_ARGS", ["message"] = ex.Message };
-                        Send(writer, "RESPONSE", Message(operation + "Response", new JsonObject { ["responseError"] = error }));
+                        case "HistoricalDataRequest": Send(writer, "RESPONSE", HistoricalData(request["request"])); break;
+                        case "ReferenceDataRequest": Send(writer, "RESPONSE", ReferenceData(request["request"])); break;
+                        case "subscribe": Subscribe(writer, request["subscriptions"].AsArray()); break;
                     }
                 }
             }

@@ -50,18 +50,9 @@ namespace WebSitesStandIn
                 StreamReader reader = new StreamReader(stream, Encoding.ASCII);
                 string[] requestLine = reader.ReadLine().Split(' ');
                 while (!string.IsNullOrEmpty(reader.ReadLine())) { }
-                string page = null, status = "404 Not Found";
-                try
-                {
-                    if (Uri.TryCreate(requestLine[1], UriKind.Absolute, out Uri url) && (page = Render(url)) != null)
-                        status = "200 OK";
-                }
-                catch (Exception ex) when (ex is FormatException || ex is KeyNotFoundException || ex is ArgumentException)
-                {
-                    // A query the page can't read, such as a missing or bad date.
-                    status = "400 Bad Request";
-                }
-                byte[] body = Encoding.UTF8.GetBytes(page ?? "<html><body>" + status + "</body></html>");
+                string page = Uri.TryCreate(requestLine[1], UriKind.Absolute, out Uri url) ? Render(url) : null;
+                string status = page == null ? "404 Not Found" : "200 OK";
+                byte[] body = Encoding.UTF8.GetBytes(page ?? "<html><body>Not found</body></html>");
                 byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: text/html; charset=utf-8\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
                 stream.Write(head, 0, head.Length);
                 stream.Write(body, 0, body.Length);
