@@ -118,6 +118,21 @@ namespace RiskLib.Tests
         }
 
         [Fact]
+        public void SubscribingAgainAddsToTheOneRealTimeSession()
+        {
+            BloombergDataSource source = fixture.NewSource();
+            int before = fixture.Service.Sessions;
+            CountdownEvent prices = new CountdownEvent(2);
+            source.RealTimeDataEvent += (sender, e) => prices.Signal();
+
+            Assert.True(source.Subscribe(new SimpleProductCode("AAA US Equity"), new List<FieldNameEnum> { FieldNameEnum.LastPrice }));
+            Assert.True(source.Subscribe(new SimpleProductCode("AAA US Equity"), new List<FieldNameEnum> { FieldNameEnum.LastPrice }));
+
+            Assert.True(prices.Wait(TimeSpan.FromSeconds(10)));
+            Assert.Equal(before + 1, fixture.Service.Sessions);
+        }
+
+        [Fact]
         public void GetFieldNameMapsBloombergTags()
         {
             BloombergDataSource source = fixture.NewSource();

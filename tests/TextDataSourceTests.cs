@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -91,6 +92,25 @@ namespace RiskLib.Tests
             Assert.Equal(new[] { 20.5, 21, 19.75, 20.25, 1500000 }, new[] {
                 beta.Values[FieldNameEnum.OpenPrice], beta.Values[FieldNameEnum.HighPrice], beta.Values[FieldNameEnum.LowPrice],
                 beta.Values[FieldNameEnum.ClosePrice], beta.Values[FieldNameEnum.Volume] });
+        }
+
+        [Fact]
+        public void PagesAreReadWithUsNumbersWhateverTheMachineCulture()
+        {
+            CultureInfo saved = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                HistoricalData day = new YahooFinanceDataSource().GetHistoricalData("IBM", null, new DateTime(2024, 3, 7), new DateTime(2024, 3, 7))[new DateTime(2024, 3, 7)];
+                HistoricalData beta = new WSJNYSEStockDataSource().GetDailyClosing(DateTime.Today)[new SimpleProductCode("BBB")];
+
+                Assert.Equal(new[] { 13.5, 1234567 }, new[] { day.Values[FieldNameEnum.OpenPrice], day.Values[FieldNameEnum.Volume] });
+                Assert.Equal(new[] { 20.25, 1500000 }, new[] { beta.Values[FieldNameEnum.ClosePrice], beta.Values[FieldNameEnum.Volume] });
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = saved;
+            }
         }
 
         [Fact]

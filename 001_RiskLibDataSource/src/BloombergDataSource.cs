@@ -127,6 +127,11 @@ namespace RiskLib.DataSource
         bool sessionStarted = false;
 
         /// <summary>
+        /// Set only by Subscribe, once rtSession has started and opened //blp/mktdata.
+        /// </summary>
+        bool rtServiceOpened = false;
+
+        /// <summary>
         /// Constructor for bloomberg data source.
         /// </summary>
         /// <param name="host">Usually 127.0.0.1</param>
@@ -435,30 +440,36 @@ namespace RiskLib.DataSource
         /// <returns></returns>
         public bool Subscribe(List<IProductCode> productList, List<FieldNameEnum> fList)
         {
-            // A separate session is used, with an event handler, because real-time data arrives
-            // asynchronously, while the reference session is polled synchronously.
-            SessionOptions sessionOptions = new SessionOptions();
-            sessionOptions.ServerHost = serverHost;
-            sessionOptions.ServerPort = serverPort;
-
-            rtSession = new Session(sessionOptions, new Bloomberglp.Blpapi.EventHandler(processEvent));
-
-            bool status = rtSession.Start();
-            if (!status)
+            // One real-time session carries every subscription: the first call that opens
+            // //blp/mktdata makes it, and later calls add their topics to it.
+            if (!rtServiceOpened)
             {
-                SendMessage(@"rtSession to Bloomberg not started.");
-            }
-            // Logged even when the start failed; the next check on opening the service is the one
-            // that returns false.
-            SendMessage("rtSession connected to " + sessionOptions.ServerHost + " started.");
+                // A separate session is used, with an event handler, because real-time data arrives
+                // asynchronously, while the reference session is polled synchronously.
+                SessionOptions sessionOptions = new SessionOptions();
+                sessionOptions.ServerHost = serverHost;
+                sessionOptions.ServerPort = serverPort;
+
+                rtSession = new Session(sessionOptions, new Bloomberglp.Blpapi.EventHandler(processEvent));
+
+                bool status = rtSession.Start();
+                if (!status)
+                {
+                    SendMessage(@"rtSession to Bloomberg not started.");
+                }
+                // Logged even when the start failed; the next check on opening the service is the one
+                // that returns false.
+                SendMessage("rtSession connected to " + sessionOptions.ServerHost + " started.");
 
 
-            status = rtSession.OpenService("//blp/mktdata");
+                status = rtSession.OpenService("//blp/mktdata");
 
-            if (!status)
-            {
-                SendMessage("Failed to open //blp/mktdata");
-                return false;
+                if (!status)
+                {
+                    SendMessage("Failed to open //blp/mktdata");
+                    return false;
+                }
+                rtServiceOpened = true;
             }
 
             List<Subscription> subscriptionList = new List<Subscription>();

@@ -1,6 +1,7 @@
 #region Using directives
 
 using System;
+using System.Globalization;
 using System.Xml.Serialization;
 using System.Text.RegularExpressions;
 using RiskLib;
@@ -52,7 +53,7 @@ namespace RiskLib.DataSource
                     foreach (FieldNameEnum field in fields.Keys)
                     {
                         double v = 0;
-                        if (double.TryParse(line.Groups[fields[field]].Value, out v))
+                        if (double.TryParse(line.Groups[fields[field]].Value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out v))
                             quote.Values.Add(field, v);
                     }
 

@@ -7,6 +7,20 @@ namespace RiskLib.DataSource
 {
     public abstract class TextDataSource : FileDataSource
     {
+        /// <summary>
+        /// A WebClient that asks for gzip and deflate replies and unpacks them.
+        /// </summary>
+        private class DecompressingWebClient : WebClient
+        {
+            protected override WebRequest GetWebRequest(Uri address)
+            {
+                WebRequest request = base.GetWebRequest(address);
+                if (request is HttpWebRequest http)
+                    http.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
+                return request;
+            }
+        }
+
         protected string GetWebPage(string url)
         {
             return GetWebPage(url, "");
@@ -22,9 +36,9 @@ namespace RiskLib.DataSource
             {
 				try
 				{
-					WebClient c = new WebClient();
+					using WebClient c = new DecompressingWebClient();
 					// The browser-style headers are sent only when cookies are given; a plain
-					// request carries none.
+					// request carries none but the Accept-Encoding that the client adds itself.
 					if (cookies.Length > 0)
 					{
 						c.Headers.Add("Cookie", cookies);

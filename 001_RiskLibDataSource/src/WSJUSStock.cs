@@ -43,7 +43,7 @@ namespace RiskLib.DataSource
         public override DailyClosingList GetDailyClosing(DateTime date)
         {
             // If for some reason we don't get a date from the page, we'll fail
-            string content = GetWebPage(url.AbsoluteUri);
+            string content = GetWebPage(url.AbsoluteUri, wsjCookies);
             // A page without a date leaves the group empty and DateTime.Parse throws, so the whole
             // call fails.
             DateTime d = DateTime.Parse(reDate.Match(content).Groups["date"].Value);

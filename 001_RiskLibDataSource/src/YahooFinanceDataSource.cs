@@ -53,7 +53,8 @@ namespace RiskLib.DataSource
 			Uri quoteUrl = new Uri("http://finance.yahoo.com/q/hp?s=" + productCode +
 				"&a=" + startDate.ToString("MM") + "&b=" + startDate.ToString("dd") + "&c=" + startDate.ToString("yyyy") +
 				"&d=" + endDate.ToString("MM") + "&e=" + endDate.ToString("dd") + "&f=" + endDate.ToString("yyyy") + "&g=d");
-			// Dates on the page are parsed with US English rules whatever the machine culture.
+			// Dates and numbers on the page are parsed with US English rules whatever the machine
+			// culture.
 			CultureInfo en = new CultureInfo("en-us");
 
 			bool NoNext = false;
@@ -72,7 +73,7 @@ namespace RiskLib.DataSource
 						if (field == FieldNameEnum.DataDate)
 							d.Date = DateTime.Parse(quoteMatch.Groups[historicalFields[FieldNameEnum.DataDate]].Value, en);
 						double v = 0;
-						if (double.TryParse(quoteMatch.Groups[historicalFields[field]].Value, out v))
+						if (double.TryParse(quoteMatch.Groups[historicalFields[field]].Value, NumberStyles.Float | NumberStyles.AllowThousands, en, out v))
 							d.Values.Add(field, v);
 					}
 

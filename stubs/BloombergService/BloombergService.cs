@@ -27,6 +27,14 @@ namespace BloombergStandIn
         }
 
         /// <summary>
+        /// How many sessions are connected now.
+        /// </summary>
+        public int Sessions
+        {
+            get { lock (clients) return clients.Count; }
+        }
+
+        /// <summary>
         /// Closes the sessions too, so that their readers see the service end.
         /// </summary>
         public override void Stop()
@@ -52,6 +60,7 @@ namespace BloombergStandIn
             lock (clients)
                 clients.Add(client);
             using (client)
+            try
             {
                 StreamReader reader = new StreamReader(client.GetStream());
                 StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\n" };
@@ -67,6 +76,11 @@ namespace BloombergStandIn
                         case "subscribe": Subscribe(writer, request["subscriptions"].AsArray()); break;
                     }
                 }
+            }
+            finally
+            {
+                lock (clients)
+                    clients.Remove(client);
             }
         }
 

@@ -4,11 +4,12 @@
 //   dotnet run --project stubs/WebSites -- PORT stubs/WebSites/data [ROWS_PER_PAGE]
 // Data folder: yahoo/CODE.csv (Date,Open,High,Low,Close,Volume,AdjClose) and wsj/NYSE.csv
 // (Date,Name,Code,Open,High,Low,Close,Volume); dates as yyyy-MM-dd. The closing page shows the
-// newest date's rows.
+// newest date's rows. A request that accepts gzip gets its page gzipped, as the sites do.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -49,11 +50,20 @@ namespace WebSitesStandIn
                 NetworkStream stream = client.GetStream();
                 StreamReader reader = new StreamReader(stream, Encoding.ASCII);
                 string[] requestLine = reader.ReadLine().Split(' ');
-                while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                bool gzip = false;
+                for (string header; !string.IsNullOrEmpty(header = reader.ReadLine());)
+                    gzip |= header.StartsWith("Accept-Encoding:", StringComparison.OrdinalIgnoreCase) && header.Contains("gzip");
                 string page = Uri.TryCreate(requestLine[1], UriKind.Absolute, out Uri url) ? Render(url) : null;
                 string status = page == null ? "404 Not Found" : "200 OK";
                 byte[] body = Encoding.UTF8.GetBytes(page ?? "<html><body>Not found</body></html>");
-                byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: text/html; charset=utf-8\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+                if (gzip)
+                {
+                    MemoryStream compressed = new MemoryStream();
+                    using (GZipStream zip = new GZipStream(compressed, CompressionMode.Compress))
+                        zip.Write(body, 0, body.Length);
+                    body = compressed.ToArray();
+                }
+                byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: text/html; charset=utf-8\r\n" + (gzip ? "Content-Encoding: gzip\r\n" : "") + "Content-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
                 stream.Write(head, 0, head.Length);
                 stream.Write(body, 0, body.Length);
             }
