@@ -243,15 +243,15 @@ namespace RiskLib.DataSource
             {
                 while (it.MoveNext())
                 {
-                    Message message = (Message)it.Current;
+                    Message message = it.Current;
                     // The correlation ID holds the topic string given in Subscribe, so this cast
                     // relies on that.
                     string topic = (string)message.CorrelationID.Object;
-                    Console.WriteLine(string.Concat(new object[] { DateTime.Now.ToString("s"), ": ", topic, " - ", message.MessageType }));
+                    Console.WriteLine(DateTime.Now.ToString("s") + ": " + topic + " - " + message.MessageType);
                     if (message.HasElement(REASON))
                     {
                         Element reason = message.GetElement(REASON);
-                        Console.WriteLine("\t" + ((Bloomberglp.Blpapi.Element)reason.GetElement(CATEGORY)).GetValueAsString() + ": " + ((Bloomberglp.Blpapi.Element)reason.GetElement(DESCRIPTION)).GetValueAsString());
+                        Console.WriteLine("\t" + reason.GetElement(CATEGORY).GetValueAsString() + ": " + reason.GetElement(DESCRIPTION).GetValueAsString());
                     }
 
                     if (message.HasElement(EXCEPTIONS))
@@ -265,7 +265,7 @@ namespace RiskLib.DataSource
                             Element field = exception.GetElement(FIELD_ID);
                             Element reason = exception.GetElement(REASON);
 
-                            Console.WriteLine("\t" + ((Bloomberglp.Blpapi.Element)field).GetValueAsString() + ": " + ((Bloomberglp.Blpapi.Element)reason.GetElement(CATEGORY)).GetValueAsString());
+                            Console.WriteLine("\t" + field.GetValueAsString() + ": " + reason.GetElement(CATEGORY).GetValueAsString());
                         }
                     }
 
@@ -290,7 +290,7 @@ namespace RiskLib.DataSource
             {
                 while (it.MoveNext())
                 {
-                    Message message = (Message)it.Current;
+                    Message message = it.Current;
                     string topic = message.TopicName;
                     // Throws when the update has no LAST_PRICE; the exception escapes to
                     // processEvent, which drops the rest of this event.
@@ -324,10 +324,10 @@ namespace RiskLib.DataSource
             {
                 while (it.MoveNext())
                 {
-                    Message message = (Message)it.Current;
+                    Message message = it.Current;
                     // Any event that is not subscription data or status, such as session or
                     // service status, is passed on as a timestamped progress message.
-                    SendMessage(DateTime.Now.ToString("s") + ": " + ((Bloomberglp.Blpapi.Message)message).MessageType + "\n");
+                    SendMessage(DateTime.Now.ToString("s") + ": " + message.MessageType + "\n");
                 }
             }
             finally
