@@ -7,8 +7,7 @@ namespace RiskLib
         /// </summary>
         static public IFieldData CreateFieldDataInstance(FieldNameEnum field)
         {
-            IFieldData fdNew = new FieldNumeric();
-            return fdNew;
+            return new FieldNumeric();
 
         }
     }

@@ -57,8 +57,7 @@ namespace RiskLib.DataSource
         protected override IProductCode GetProductCodeFromMatch(Match match)
         {
             string code = match.Groups["Code"].Value;
-            SimpleProduct prod = new SimpleProduct(code);
-            return prod;
+            return new SimpleProduct(code);
         }
 
         #region Overridden Properties IDailyClosingSource Members

@@ -38,8 +38,7 @@ namespace RiskLib.DataSource
 
         protected override IProductCode GetProductCodeFromMatch(Match match)
         {
-            SimpleProductCode prod = new SimpleProductCode(match.Groups["code"].Value);
-            return prod;
+            return new SimpleProductCode(match.Groups["code"].Value);
         }
 		
 		public override HistoricalDataList GetHistoricalData(string productCode, 
