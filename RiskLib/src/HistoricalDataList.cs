@@ -37,20 +37,19 @@ namespace RiskLib
         /// </summary>
         public void Add(HistoricalDataList hdList)
         {            
-            List<DateTime> commonDates = new List<DateTime>();
+            List<DateTime> missingDates = new List<DateTime>();
             HistoricalDataList new_hdlist = new HistoricalDataList(hdList.ProductCode);
 
-            // Despite the name, commonDates collects the base dates that hdList lacks.
             foreach (var date in BaseList.Keys)
             {
                 if (hdList.ContainsKey(date))
                     new_hdlist.Add(date, hdList[date]);
                 else
-                    commonDates.Add(date);
+                    missingDates.Add(date);
             }
             foreach (var chain in this.Values)
             {
-                foreach (var date in commonDates)
+                foreach (var date in missingDates)
                 {
                     if (chain.ContainsKey(date))
                         chain.Remove(date);
